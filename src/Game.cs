@@ -51,7 +51,7 @@ public class Game : MonoBehaviour
     {
         if (_newHighscore == null)
             return;
-        Rect rect = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
+        Rect rect = new Rect(0f, 0f, Screen.width, Screen.height);
         GUI.Label(rect, "NEW HIGH SCORE! TYPE YOUR NAME: " + _newHighscore.Name, HighscoreList.ScoreHeaderStyle);
     }
 

@@ -72,37 +72,37 @@ public class HighscoreList : MonoBehaviour
             return;
         }
         ScreenLocation.UpdateLocations();
-        Rect rect = new Rect(0f, 0f, (float)Screen.width, (float)Screen.height);
-        GUI.Box(rect, string.Empty);
-        Rect rect1 = new Rect(ScreenLocation.Center.x + this.LocalHighscoresHeaderOffset.x, ScreenLocation.Center.y + this.LocalHighscoresHeaderOffset.y, 0f, (float)this.ScoreHeaderStyle.fontSize);
-        GUI.Label(rect1, this.LocalHighscoresText, this.ScoreHeaderStyle);
+        Rect screenRect = new Rect(0f, 0f, Screen.width, Screen.height);
+        GUI.Box(screenRect, string.Empty);
+        Rect localHeaderRect = new Rect(ScreenLocation.Center.x + this.LocalHighscoresHeaderOffset.x, ScreenLocation.Center.y + this.LocalHighscoresHeaderOffset.y, 0f, this.ScoreHeaderStyle.fontSize);
+        GUI.Label(localHeaderRect, this.LocalHighscoresText, this.ScoreHeaderStyle);
         for (int i = 0; i < this.LocalHighScores.Count && i < this.numberOfLocalHighscoresToShow; i++)
         {
             PlayerScore highScore = this.LocalHighScores[i];
-            Rect rect2 = new Rect(ScreenLocation.Center.x + this.LocalHighscoreNameOffset.x, ScreenLocation.Center.y + this.LocalHighscoreNameOffset.y + (float)i * this.ScoreRowHeightOffset, (float)((float)this.NameStyle.fontSize * 3), (float)((float)this.NameStyle.fontSize));
-            GUI.Label(rect2, highScore.Name, this.NameStyle);
-            Rect rect3 = new Rect(ScreenLocation.Center.x + this.LocalHighscoreRankOffset.x, ScreenLocation.Center.y + this.LocalHighscoreRankOffset.y + (float)i * this.ScoreRowHeightOffset, 0f, (float)this.RankStyle.fontSize);
-            GUI.Label(rect3, (i + 1).ToString(), this.RankStyle);
-            Rect rect4 = new Rect(ScreenLocation.Center.x + this.LocalHighscoresOffset.x, ScreenLocation.Center.y + this.LocalHighscoresOffset.y + (float)i * this.ScoreRowHeightOffset, 300f, (float)this.ScoreStyle.fontSize);
-            GUI.Label(rect4, highScore.Score.ToString(), this.ScoreStyle);
+            Rect nameRect = new Rect(ScreenLocation.Center.x + this.LocalHighscoreNameOffset.x, ScreenLocation.Center.y + this.LocalHighscoreNameOffset.y + i * this.ScoreRowHeightOffset, this.NameStyle.fontSize * 3, this.NameStyle.fontSize);
+            GUI.Label(nameRect, highScore.Name, this.NameStyle);
+            Rect rankRect = new Rect(ScreenLocation.Center.x + this.LocalHighscoreRankOffset.x, ScreenLocation.Center.y + this.LocalHighscoreRankOffset.y + i * this.ScoreRowHeightOffset, 0f, this.RankStyle.fontSize);
+            GUI.Label(rankRect, (i + 1).ToString(), this.RankStyle);
+            Rect scoreRect = new Rect(ScreenLocation.Center.x + this.LocalHighscoresOffset.x, ScreenLocation.Center.y + this.LocalHighscoresOffset.y + i * this.ScoreRowHeightOffset, 300f, this.ScoreStyle.fontSize);
+            GUI.Label(scoreRect, highScore.Score.ToString(), this.ScoreStyle);
         }
         if (this.numberOfGlobalHighscoresToShow > 0)
         {
-            Rect rect2 = new Rect(ScreenLocation.Center.x + this.GlobalHighscoresHeaderOffset.x, ScreenLocation.Center.y + this.GlobalHighscoresHeaderOffset.y, 0f, (float)this.ScoreHeaderStyle.fontSize);
-            GUI.Label(rect2, this.GlobalHighscoresText, this.ScoreHeaderStyle);
+            Rect globalHeaderRect = new Rect(ScreenLocation.Center.x + this.GlobalHighscoresHeaderOffset.x, ScreenLocation.Center.y + this.GlobalHighscoresHeaderOffset.y, 0f, this.ScoreHeaderStyle.fontSize);
+            GUI.Label(globalHeaderRect, this.GlobalHighscoresText, this.ScoreHeaderStyle);
         }
-        for (int i2 = 0; i2 < this.GlobalHighScores.Count && i2 < this.numberOfGlobalHighscoresToShow; i2++)
+        for (int i = 0; i < this.GlobalHighScores.Count && i < this.numberOfGlobalHighscoresToShow; i++)
         {
-            PlayerScore highScore2 = this.GlobalHighScores[i2];
-            Rect rect5 = new Rect(ScreenLocation.Center.x + this.GlobalHighscoreNameOffset.x, ScreenLocation.Center.y + this.GlobalHighscoreNameOffset.y + (float)i2 * this.ScoreRowHeightOffset, (float)((float)this.NameStyle.fontSize * 3), (float)((float)this.NameStyle.fontSize));
-            GUI.Label(rect5, highScore2.Name, this.NameStyle);
-            Rect rect6 = new Rect(ScreenLocation.Center.x + this.GlobalHighscoreRankOffset.x, ScreenLocation.Center.y + this.GlobalHighscoreRankOffset.y + (float)i2 * this.ScoreRowHeightOffset, 0f, (float)this.RankStyle.fontSize);
-            GUI.Label(rect6, (i2 + 1).ToString(), this.RankStyle);
-            Rect rect2 = new Rect(ScreenLocation.Center.x + this.GlobalHighscoresOffset.x, ScreenLocation.Center.y + this.GlobalHighscoresOffset.y + (float)i2 * this.ScoreRowHeightOffset, 300f, (float)this.ScoreStyle.fontSize);
-            GUI.Label(rect2, highScore2.Score.ToString(), this.ScoreStyle);
+            PlayerScore highScore = this.GlobalHighScores[i];
+            Rect nameRect = new Rect(ScreenLocation.Center.x + this.GlobalHighscoreNameOffset.x, ScreenLocation.Center.y + this.GlobalHighscoreNameOffset.y + i * this.ScoreRowHeightOffset, this.NameStyle.fontSize * 3, this.NameStyle.fontSize);
+            GUI.Label(nameRect, highScore.Name, this.NameStyle);
+            Rect rankRect = new Rect(ScreenLocation.Center.x + this.GlobalHighscoreRankOffset.x, ScreenLocation.Center.y + this.GlobalHighscoreRankOffset.y + i * this.ScoreRowHeightOffset, 0f, this.RankStyle.fontSize);
+            GUI.Label(rankRect, (i + 1).ToString(), this.RankStyle);
+            Rect scoreRect = new Rect(ScreenLocation.Center.x + this.GlobalHighscoresOffset.x, ScreenLocation.Center.y + this.GlobalHighscoresOffset.y + i * this.ScoreRowHeightOffset, 300f, this.ScoreStyle.fontSize);
+            GUI.Label(scoreRect, highScore.Score.ToString(), this.ScoreStyle);
         }
 
-        Rect rect7 = new Rect(ScreenLocation.Center.x + this.CreditsOffset.x, ScreenLocation.Center.y + this.CreditsOffset.y, 0f, (float)(this.CreditsStyle.fontSize * 5));
-        GUI.Label(rect7, this.CreditsText, this.CreditsStyle);
+        Rect creditsRect = new Rect(ScreenLocation.Center.x + this.CreditsOffset.x, ScreenLocation.Center.y + this.CreditsOffset.y, 0f, this.CreditsStyle.fontSize * 5);
+        GUI.Label(creditsRect, this.CreditsText, this.CreditsStyle);
     }
 }
