@@ -20,7 +20,6 @@ public class Loader : MonoBehaviour
             return;
         }
         Destroy(GameObject.Find("/Debug Camera"));
-        var gameObject = game.GetComponent<Game>();
-        gameObject.ScreensLoaded(this);
+        game.GetComponent<Game>().ScreensLoaded(this);
     }
 }
