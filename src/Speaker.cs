@@ -13,8 +13,8 @@ public class Speaker : MonoBehaviour {
     void Start () {
     }
     
-    public void PlaySound (AudioClip nameOfSound, float volume = 1, float pitch = 1, bool loop = false, ulong delay = 0) {
-        audio.clip = nameOfSound;
+    public void PlaySound (AudioClip clip, float volume = 1, float pitch = 1, bool loop = false, ulong delay = 0) {
+        audio.clip = clip;
         audio.playOnAwake = false;
         audio.volume = volume;
         audio.pitch = pitch;
